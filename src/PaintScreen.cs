@@ -1464,6 +1464,11 @@ public class PaintScreen : MonoBehaviour
     
 
 	public void SetActiveButton(int arg){
+		// Child 0 of each tool button is its highlight; only button arg keeps it on.
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			buttons[i].transform.GetChild(0).gameObject.SetActive(i == arg);
+		}
     }
     
 
