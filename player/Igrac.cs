@@ -11,10 +11,10 @@ public class Igrac
 {
     readonly bool editor;
 
-    public Igrac(string podaci, bool editor)
+    public Igrac(string podaci, bool editor, string resursi = null)
     {
         this.editor = editor;
-        Host.Reset(podaci);
+        Host.Reset(podaci, resursi);
         Host.Editor = editor;
         Host.RegisterPrefab("ResourcesColoring/Sticker", Scena.NapraviStiker());
         Host.RegisterScene(Scena.Ime, Scena.Napravi);

@@ -31,8 +31,6 @@ public class PaintControlLogic : MonoBehaviour
 	bool[] dodirnut;
 	int zadnjiX = -1, zadnjiY = -1;
 
-	#region SetUp
-
 	public void SetUpPaintPlane(string from)
 	{
 		int i = ScreensControl.textureNum;
@@ -81,10 +79,6 @@ public class PaintControlLogic : MonoBehaviour
 		}
 	}
 
-	#endregion
-
-	#region Alati
-
 	public void bucketFunction() { IzaberiAlat(Alat.Bucket); }
 	public void brushFunction() { IzaberiAlat(Alat.Brush); }
 	public void WaterFunction() { IzaberiAlat(Alat.Water); }
@@ -121,8 +115,7 @@ public class PaintControlLogic : MonoBehaviour
 		int i = ScreensControl.textureNum;
 		if (tekstura != null)
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "progres" + i + ".png"), tekstura.EncodeToPNG());
+			SacuvajPng("progres" + i + ".png");
 			PlayerPrefs.SetString("progres" + i, "sss");
 		}
 
@@ -144,17 +137,15 @@ public class PaintControlLogic : MonoBehaviour
 
 	public void shareFunction()
 	{
-		if (tekstura != null)
-		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "share.png"), tekstura.EncodeToPNG());
-		}
+		if (tekstura != null) SacuvajPng("share.png");
 		paintScreen.ContinueToShareScren();
 	}
 
-	#endregion
-
-	#region Update
+	void SacuvajPng(string ime)
+	{
+		Directory.CreateDirectory(Application.persistentDataPath);
+		File.WriteAllBytes(Path.Combine(Application.persistentDataPath, ime), tekstura.EncodeToPNG());
+	}
 
 	void Update()
 	{
@@ -225,10 +216,6 @@ public class PaintControlLogic : MonoBehaviour
 		py = Mathf.Clamp(Mathf.FloorToInt(v * tekstura.height), 0, tekstura.height - 1);
 		return true;
 	}
-
-	#endregion
-
-	#region Crtanje
 
 	// bucket/pattern: 4-susedna oblast piksela iste boje kao dodirnuti
 	void Popuni(int sx, int sy)
@@ -351,8 +338,6 @@ public class PaintControlLogic : MonoBehaviour
 		}
 		return promena;
 	}
-
-	#endregion
 
 	void DodajUndo(Color32[] stanje)
 	{
