@@ -103,13 +103,15 @@ public class Igrac
         }
     }
 
+    // Ten steps to the end point, where the finger stays a frame before it lifts.
     static Vector2[] Putanja(Vector2 od, Vector2 doTacke)
     {
-        Vector2[] p = new Vector2[11];
+        Vector2[] p = new Vector2[12];
         for (int i = 0; i <= 10; i++)
         {
             p[i] = od + (doTacke - od) * (i / 10f);
         }
+        p[11] = doTacke;
         return p;
     }
 

@@ -169,9 +169,9 @@ public static class Scena
             PodesiPaintBox podesi = box.AddComponent<PodesiPaintBox>();
             podesi.glavnaSlika = Objekat("Slika" + i, box.transform, 0, 0).AddComponent<SpriteRenderer>();
             podesi.katanacTekst = Tekst("Katanac" + i, box.transform, 0, -0.8f);
-            podesi.katanac = podesi.katanacTekst.gameObject;
+            podesi.katanac = Neaktivan(podesi.katanacTekst.gameObject);
             podesi.cenaTekst = Tekst("Cena" + i, box.transform, 0.9f, -0.8f);
-            podesi.cena = podesi.cenaTekst.gameObject;
+            podesi.cena = Neaktivan(podesi.cenaTekst.gameObject);
             library.boxElement[i] = box;
         }
         library.HudCamera = hud;
@@ -184,13 +184,13 @@ public static class Scena
         GameObject boja = Neaktivan(Objekat("PaintScreen", null, 0, 0));
         PaintScreen paint = boja.AddComponent<PaintScreen>();
         PaintControlLogic logika = Objekat("PaintControl", boja.transform, 0, 0).AddComponent<PaintControlLogic>();
-        GameObject ravan = Dugme("PaintPlaneCol", boja.transform, 0, 0.5f, 8f, 6f);
+        GameObject ravan = Dugme("PaintPlaneCol", boja.transform, 0, 0, 8f, 6f);
         logika.slika = ravan.AddComponent<SpriteRenderer>();
         logika.paintScreen = paint;
         logika.HudCamera = hud;
         logika.paintCamera = kamera;
         paint.StickerContainer = Objekat("StickerContainer", boja.transform, 0, 0);
-        paint.backGroundPart = Objekat("Pozadina", boja.transform, 0, 0.5f, 1).AddComponent<SpriteRenderer>();
+        paint.backGroundPart = Objekat("Pozadina", boja.transform, 0, 0, 1).AddComponent<SpriteRenderer>();
         paint.HudCamera = hud;
         paint.screenControl = ekrani;
         paint.paintControl = logika;

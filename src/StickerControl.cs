@@ -172,7 +172,7 @@ public class StickerControl : MonoBehaviour
                             PocetnoRastojanje = Vector3.Distance(PozicijaPrviTouch, PozicijaDrugiTouch);
                             PocetniScale = this.gameObject.transform.localScale.x;
 
-                            PocetnaRotacija = this.gameObject.transform.rotation.eulerAngles.x;
+                            PocetnaRotacija = this.gameObject.transform.rotation.eulerAngles.z;
 
 
                             JedanDole = false;

@@ -21,14 +21,7 @@ public class PaintTests
     // that closes a triangle only for 4-connected fills. Pattern 0 is a red and blue 2x2 checker.
     static Igrac Otvori()
     {
-        string res = Path.Combine(Path.GetTempPath(), "coloring-res-" + Guid.NewGuid().ToString("N"));
-        string izvor = Path.Combine(AppContext.BaseDirectory, "Resources");
-        foreach (string f in Directory.GetFiles(izvor, "*", SearchOption.AllDirectories))
-        {
-            string cilj = Path.Combine(res, Path.GetRelativePath(izvor, f));
-            Directory.CreateDirectory(Path.GetDirectoryName(cilj));
-            File.Copy(f, cilj);
-        }
+        string res = Pomoc.Resursi();
         Pisi(res + "/ResourcesColoring/Slike/0.png", 80, 60, (x, y) => x == 40 || (x < 40 && x + y == 30) ? Crna : Bela);
         Pisi(res + "/ResourcesColoring/Paterni/0.png", 2, 2, (x, y) => new Color32((byte)(x == y ? 255 : 0), 0, (byte)(x == y ? 0 : 255), 255));
         Igrac igrac = new Igrac(res + "-data", false, res);
@@ -38,7 +31,7 @@ public class PaintTests
 
     static string Tacka(int x, int y)
     {
-        Vector3 s = Pomoc.Na<Camera>("PaintCamera").WorldToScreenPoint(new Vector3(-4 + (x + 0.5f) * 0.1f, -2.5f + (y + 0.5f) * 0.1f, 0));
+        Vector3 s = Pomoc.Na<Camera>("PaintCamera").WorldToScreenPoint(new Vector3(-4 + (x + 0.5f) * 0.1f, -3 + (y + 0.5f) * 0.1f, 0));
         return string.Format(CultureInfo.InvariantCulture, "{0} {1}", s.x, s.y);
     }
 

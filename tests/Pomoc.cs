@@ -48,6 +48,20 @@ public static class Pomoc
         return go != null && go.activeInHierarchy;
     }
 
+    // A copy of the shipped Resources folder, for a test's own pictures and language files.
+    public static string Resursi()
+    {
+        string res = Path.Combine(Path.GetTempPath(), "coloring-res-" + Guid.NewGuid().ToString("N"));
+        string izvor = Path.Combine(AppContext.BaseDirectory, "Resources");
+        foreach (string f in Directory.GetFiles(izvor, "*", SearchOption.AllDirectories))
+        {
+            string cilj = Path.Combine(res, Path.GetRelativePath(izvor, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(cilj));
+            File.Copy(f, cilj);
+        }
+        return res;
+    }
+
     public static int Novac()
     {
         return PlayerPrefs.GetInt("Coins", 0);

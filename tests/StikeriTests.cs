@@ -1,0 +1,112 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+using static Pomoc;
+
+public class StikeriTests
+{
+    static string P(float x, float y) { var s = Na<Camera>("PaintCamera").WorldToScreenPoint(new Vector3(x, y, 0)); return string.Format(CultureInfo.InvariantCulture, "{0} {1}", s.x, s.y); }
+    static void Drag(Igrac g, float x1, float y1, float x2, float y2) => g.Komande("drag " + P(x1, y1) + " " + P(x2, y2));
+    static Transform S(int n) => GameObject.Find("Sticker" + n)?.transform;
+    static bool Dugmad(int n) => S(n).GetChild(1).gameObject.activeSelf;
+    static Vector3 Kolajder(int n) => S(n).GetComponent<BoxCollider>().size;
+    static void Blizu(float a, float b) => Assert.InRange(a, b - 0.01f, b + 0.01f);
+    static void Mesto(int n, float x, float y, float z) { var p = S(n).position; Blizu(p.x, x); Blizu(p.y, y); Blizu(p.z, z); }
+    static Igrac Stiker(bool editor, params string[] k)
+    {
+        var g = Pokreni(editor);
+        g.Komande("tap PaintsBoxes0", "wait 0.5", "tap StickerButton", "tap Pen2");
+        g.Komande(k);
+        return g;
+    }
+
+    [Fact]
+    public void StickerPenPlacesNewStickerAtCentreInFrontOfEarlierOnes()
+    {
+        Stiker(false, "tap Pen5");
+        Mesto(1, 0, 0, -1.1f); Mesto(2, 0, 0, -1.2f);
+        Assert.Equal("5", S(2).GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(Dugmad(2)); Assert.Same(Host.FindAny("StickerContainer").transform, S(2).parent);
+        Assert.NotNull(GameObject.Find("CloseButton2")); Assert.NotNull(GameObject.Find("RotScaleButton2"));
+    }
+
+    [Fact]
+    public void PhoneTouchMovesScalesTurnsPinchesDeselectsAndDeletes()
+    {
+        var g = Stiker(false);
+        Drag(g, 0, 0, 2, 1);
+        Mesto(1, 2, 1, -1.1f); Assert.True(Dugmad(1));
+        Drag(g, 3.1f, -0.1f, 2, -2.111f);
+        Blizu(S(1).localScale.x, 2); Blizu(S(1).eulerAngles.z, 315); Blizu(GameObject.Find("CloseButton1").transform.localScale.x, 0.8f);
+        g.Komande("pinch " + P(1.5f, 1) + " " + P(2.5f, 1) + " " + P(1.5f, 1) + " " + P(1.5f, 2.5f));
+        Blizu(S(1).localScale.x, 3); Mesto(1, 2, 1, -1.1f);
+        float ugao = S(1).eulerAngles.z;
+        g.Komande("tap " + P(-3, -2));
+        Assert.False(Dugmad(1)); Assert.Equal(new Vector3(0.7f, 0.6f, 0.1f), Kolajder(1));
+        g.Komande("tap Sticker1");
+        Assert.True(Dugmad(1));
+        g.Komande("tap CloseButton1");
+        Assert.Null(S(1));
+        Blizu(ugao, 45);
+    }
+
+    [Fact]
+    public void EditorMouseMovesScalesTurnsDeselectsAndDeletes()
+    {
+        var g = Stiker(true);
+        Drag(g, 0, 0, 2, 1);
+        Mesto(1, 2, 1, -1.1f); Assert.True(Dugmad(1));
+        Drag(g, 3.1f, -0.1f, 2, -2.111f);
+        Blizu(S(1).localScale.x, 2); Blizu(S(1).eulerAngles.z, 315);
+        g.Komande("tap " + P(-3, -2));
+        Assert.False(Dugmad(1)); Assert.Equal(new Vector3(0.7f, 0.6f, 0.1f), Kolajder(1));
+        g.Komande("tap Sticker1");
+        Assert.True(Dugmad(1));
+        g.Komande("tap CloseButton1");
+        Assert.Null(S(1));
+    }
+
+    [Fact]
+    public void TouchingStickerSwitchesPaintScreenToStickerMode()
+    {
+        var g = Stiker(false, "tap BucketButton");
+        Assert.False(Aktivan("HolderSticker"));
+        g.Komande("tap Sticker1");
+        Assert.True(Host.FindAny("StickerButton").transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(Host.FindAny("BucketButton").transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(Aktivan("HolderSticker")); Assert.False(Aktivan("HolderCetke"));
+    }
+
+    [Fact]
+    public void StickersAreSavedWithThePictureAndRestored()
+    {
+        var g = Stiker(false, "tap Pen5");
+        Drag(g, 0, 0, 2, 1);
+        g.Komande("tap BackButton", "tap PaintsBoxes0", "wait 0.5");
+        Assert.Equal(2, Host.FindAny("StickerContainer").transform.childCount);
+        Mesto(1, 0, 0, -1.1f); Mesto(2, 2, 1, -1.2f);
+        Assert.Equal("2", S(1).GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("5", S(2).GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.False(Dugmad(1) || Dugmad(2));
+    }
+
+    [Fact]
+    public void ScaleIsClampedBetweenOneAndFour()
+    {
+        var g = Stiker(false);
+        Drag(g, 1.1f, -1.1f, 5, -5);
+        Blizu(S(1).localScale.x, 4);
+        Drag(g, 4.4f, -4.4f, 0.2f, -0.2f);
+        Blizu(S(1).localScale.x, 1);
+    }
+
+    [Fact]
+    public void ReleaseOnAnotherObjectThanThePressDoesNothing()
+    {
+        var g = Stiker(false);
+        Drag(g, -1.1f, 1.1f, -3, -2);
+        Assert.NotNull(S(1)); Assert.True(Dugmad(1));
+        Drag(g, -3, -2, 0, 0);
+        Assert.False(Dugmad(1)); Assert.Equal(new Vector3(2.05f, 2.05f, 0.1f), Kolajder(1));
+    }
+}
