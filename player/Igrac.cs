@@ -207,7 +207,7 @@ public class Igrac
         {
             s += " text=\"" + t.text + "\"";
         }
-        if (sr != null && sr.sprite != null)
+        if (sr != null && sr.sprite != null && sr.sprite.name != "")
         {
             s += " sprite=" + sr.sprite.name;
         }
