@@ -30,34 +30,23 @@ public class StikeriTests
         Assert.NotNull(GameObject.Find("CloseButton2")); Assert.NotNull(GameObject.Find("RotScaleButton2"));
     }
 
-    [Fact]
-    public void PhoneTouchMovesScalesTurnsPinchesDeselectsAndDeletes()
+    // Touches on a phone, the mouse in the editor; only the phone pinches.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TouchOrMouseMovesScalesTurnsPinchesDeselectsAndDeletes(bool editor)
     {
-        var g = Stiker(false);
-        Drag(g, 0, 0, 2, 1);
-        Mesto(1, 2, 1, -1.1f); Assert.True(Dugmad(1));
-        Drag(g, 3.1f, -0.1f, 2, -2.111f);
-        Blizu(S(1).localScale.x, 2); Blizu(S(1).eulerAngles.z, 315); Blizu(GameObject.Find("CloseButton1").transform.localScale.x, 0.8f);
-        g.Komande("pinch " + P(1.5f, 1) + " " + P(2.5f, 1) + " " + P(1.5f, 1) + " " + P(1.5f, 2.5f));
-        Blizu(S(1).localScale.x, 3); Mesto(1, 2, 1, -1.1f);
-        float ugao = S(1).eulerAngles.z;
-        g.Komande("tap " + P(-3, -2));
-        Assert.False(Dugmad(1)); Assert.Equal(new Vector3(0.7f, 0.6f, 0.1f), Kolajder(1));
-        g.Komande("tap Sticker1");
-        Assert.True(Dugmad(1));
-        g.Komande("tap CloseButton1");
-        Assert.Null(S(1));
-        Blizu(ugao, 45);
-    }
-
-    [Fact]
-    public void EditorMouseMovesScalesTurnsDeselectsAndDeletes()
-    {
-        var g = Stiker(true);
+        var g = Stiker(editor);
         Drag(g, 0, 0, 2, 1);
         Mesto(1, 2, 1, -1.1f); Assert.True(Dugmad(1));
         Drag(g, 3.1f, -0.1f, 2, -2.111f);
         Blizu(S(1).localScale.x, 2); Blizu(S(1).eulerAngles.z, 315);
+        if (!editor)
+        {
+            Blizu(GameObject.Find("CloseButton1").transform.localScale.x, 0.8f);
+            g.Komande("pinch " + P(1.5f, 1) + " " + P(2.5f, 1) + " " + P(1.5f, 1) + " " + P(1.5f, 2.5f));
+            Blizu(S(1).localScale.x, 3); Mesto(1, 2, 1, -1.1f); Blizu(S(1).eulerAngles.z, 45);
+        }
         g.Komande("tap " + P(-3, -2));
         Assert.False(Dugmad(1)); Assert.Equal(new Vector3(0.7f, 0.6f, 0.1f), Kolajder(1));
         g.Komande("tap Sticker1");
