@@ -37,25 +37,14 @@ public class PaintControlLogic : MonoBehaviour
 		potez = false;
 		undoLista.Clear();
 		Texture2D orig = Resources.Load<Texture2D>("ResourcesColoring/Slike/" + i);
-		if (orig == null)
-		{
-			Debug.Log("PaintControlLogic: nema slike " + i);
-			tekstura = null;
-			return;
-		}
 		original = orig.GetPixels32();
 		tekstura = new Texture2D(orig.width, orig.height);
-
-		bool ucitano = false;
-		string putanja = Path.Combine(Application.persistentDataPath, "progres" + i + ".png");
-		if (PlayerPrefs.HasKey("progres" + i) && File.Exists(putanja))
+		if (PlayerPrefs.HasKey("progres" + i))
 		{
-			// a save of another size than the original is stale: start from the original
-			ucitano = tekstura.LoadImage(File.ReadAllBytes(putanja)) && tekstura.width == orig.width && tekstura.height == orig.height;
+			tekstura.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "progres" + i + ".png")));
 		}
-		if (!ucitano)
+		else
 		{
-			tekstura = new Texture2D(orig.width, orig.height);
 			tekstura.SetPixels32(KopijaNiza(original));
 		}
 		tekstura.Apply();
@@ -72,7 +61,6 @@ public class PaintControlLogic : MonoBehaviour
 	public void AddColorsToList()
 	{
 		boje = new List<Color32>();
-		if (paintScreen.penColors == null) return;
 		for (int i = 0; i < paintScreen.penColors.Length; i++)
 		{
 			boje.Add(paintScreen.ReturnColor(i));
@@ -95,7 +83,7 @@ public class PaintControlLogic : MonoBehaviour
 	public void undoFunction()
 	{
 		potez = false;
-		if (tekstura == null || undoLista.Count == 0) return;
+		if (undoLista.Count == 0) return;
 		tekstura.SetPixels32(undoLista[undoLista.Count - 1]);
 		undoLista.RemoveAt(undoLista.Count - 1);
 		tekstura.Apply();
@@ -105,7 +93,6 @@ public class PaintControlLogic : MonoBehaviour
 	{
 		potez = false;
 		undoLista.Clear();
-		if (tekstura == null) return;
 		tekstura.SetPixels32(KopijaNiza(original));
 		tekstura.Apply();
 	}
@@ -113,21 +100,15 @@ public class PaintControlLogic : MonoBehaviour
 	public void SaveCurrentProgress()
 	{
 		int i = ScreensControl.textureNum;
-		if (tekstura != null)
-		{
-			SacuvajPng("progres" + i + ".png");
-			PlayerPrefs.SetString("progres" + i, "sss");
-		}
+		SacuvajPng("progres" + i + ".png");
+		PlayerPrefs.SetString("progres" + i, "sss");
 
 		List<Vector3> stikeri = new List<Vector3>();
 		Transform kontejner = paintScreen.StickerContainer.transform;
 		for (int k = 0; k < kontejner.childCount; k++)
 		{
 			Transform st = kontejner.GetChild(k);
-			if (st.childCount == 0) continue;
-			SpriteRenderer sr = st.GetChild(0).GetComponent<SpriteRenderer>();
-			if (sr == null || sr.sprite == null) continue;
-			float broj = float.Parse(sr.sprite.name, CultureInfo.InvariantCulture);
+			float broj = float.Parse(st.GetChild(0).GetComponent<SpriteRenderer>().sprite.name, CultureInfo.InvariantCulture);
 			stikeri.Add(new Vector3(st.position.x, st.position.y, broj));
 		}
 		PlayerPrefsX.SetVector3Array(i.ToString(), stikeri.ToArray());
@@ -137,7 +118,7 @@ public class PaintControlLogic : MonoBehaviour
 
 	public void shareFunction()
 	{
-		if (tekstura != null) SacuvajPng("share.png");
+		SacuvajPng("share.png");
 		paintScreen.ContinueToShareScren();
 	}
 
@@ -181,7 +162,7 @@ public class PaintControlLogic : MonoBehaviour
 	{
 		potez = false;
 		RaycastHit hit;
-		if (HudCamera != null && Physics.Raycast(HudCamera.ScreenPointToRay(Input.mousePosition), out hit, 30f)) return;
+		if (Physics.Raycast(HudCamera.ScreenPointToRay(Input.mousePosition), out hit, 30f)) return;
 		int x, y;
 		if (!TackaNaSlici(out x, out y)) return;
 
@@ -204,7 +185,7 @@ public class PaintControlLogic : MonoBehaviour
 	{
 		px = py = 0;
 		RaycastHit hit;
-		if (paintCamera == null || !Physics.Raycast(paintCamera.ScreenPointToRay(Input.mousePosition), out hit, 100f)) return false;
+		if (!Physics.Raycast(paintCamera.ScreenPointToRay(Input.mousePosition), out hit, 100f)) return false;
 		if (hit.transform.name != "PaintPlaneCol") return false;
 		BoxCollider col = slika.GetComponent<BoxCollider>();
 		Vector3 skala = slika.transform.lossyScale;
@@ -229,21 +210,15 @@ public class PaintControlLogic : MonoBehaviour
 
 		Color32[] pat = null;
 		int pw = 0, ph = 0;
-		float rx = 1f, ry = 1f;
+		float rx = 0, ry = 0;
 		if (alat == Alat.Pattern)
 		{
-			if (paintScreen.spritePattern == null || paintScreen.spritePattern.sprite == null) return;
 			Texture2D pt = paintScreen.spritePattern.sprite.texture;
 			pat = pt.GetPixels32();
 			pw = pt.width;
 			ph = pt.height;
-			if (paintScreen.spritePatternMat != null)
-			{
-				rx = paintScreen.spritePatternMat.GetFloat("RepeatX");
-				ry = paintScreen.spritePatternMat.GetFloat("RepeatY");
-			}
-			if (rx <= 0f) rx = 1f;
-			if (ry <= 0f) ry = 1f;
+			rx = paintScreen.spritePatternMat.GetFloat("RepeatX");
+			ry = paintScreen.spritePatternMat.GetFloat("RepeatY");
 		}
 
 		bool promena = false;
