@@ -171,6 +171,7 @@ public class StickerControl : MonoBehaviour
 
                             PocetnoRastojanje = Vector3.Distance(PozicijaPrviTouch, PozicijaDrugiTouch);
                             PocetniScale = this.gameObject.transform.localScale.x;
+                            PocetnaPozicijaAvatara = this.gameObject.transform.localPosition;
 
                             PocetnaRotacija = this.gameObject.transform.rotation.eulerAngles.z;
 
@@ -285,7 +286,7 @@ public class StickerControl : MonoBehaviour
             {
 
                 MouseEndPos = rtCamera.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 30));
-                float novoRastojanje = Vector2.Distance(MouseEndPos, this.gameObject.transform.localPosition);
+                float novoRastojanje = Vector2.Distance(MouseEndPos, this.gameObject.transform.position);
                 // Scale grows with the finger's distance from the centre. For example, start
                 // distance 2 at scale 1.5 and the finger now at 4 gives 3. It is clamped to 1..4.
                 float NoviFaktor = novoRastojanje * PocetniScale / PocetnoRastojanje;
@@ -324,7 +325,7 @@ public class StickerControl : MonoBehaviour
                 float Angle = 0;
                 // Absolute rotation from the centre-to-pointer direction, with x and y reset to 0.
                 // A pointer straight right of the centre gives z = 45.
-                Angle = (180 / Mathf.PI) * Mathf.Atan2(MouseEndPos.y - this.gameObject.transform.localPosition.y, MouseEndPos.x - this.gameObject.transform.localPosition.x);
+                Angle = (180 / Mathf.PI) * Mathf.Atan2(MouseEndPos.y - this.gameObject.transform.position.y, MouseEndPos.x - this.gameObject.transform.position.x);
                 this.gameObject.transform.eulerAngles = new Vector3(0, 0, Angle + 45);
 
 
@@ -507,7 +508,7 @@ public class StickerControl : MonoBehaviour
 
 
                     float Angle = 0;
-                    Angle = (180 / Mathf.PI) * Mathf.Atan2(MouseEndPos.y - this.gameObject.transform.localPosition.y, MouseEndPos.x - this.gameObject.transform.localPosition.x);
+                    Angle = (180 / Mathf.PI) * Mathf.Atan2(MouseEndPos.y - this.gameObject.transform.position.y, MouseEndPos.x - this.gameObject.transform.position.x);
                     this.gameObject.transform.eulerAngles = new Vector3(0, 0, Angle + 45);
 
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Fills Tekstovi from the chosen language's XML and switches fonts for scripts that need them.
@@ -101,9 +102,9 @@ public class xmlParserColoringPages : MonoBehaviour {
             if (Tekstovi[i] != null)
             {
                 Tekstovi[i].text = node.ChildNodes[brojkeZaTekstove[i]].InnerText;
-                // The size is the node's first attribute, parsed in the current culture. For
+                // The size is the node's first attribute, written with a decimal point. For
                 // example, "0.8" gives a scale of (0.8, 0.8, 0.8).
-                velicina = float.Parse(node.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value.ToString());
+                velicina = float.Parse(node.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
                 VelicinaFont.x = velicina;
                 VelicinaFont.y = velicina;
                 VelicinaFont.z = velicina;
@@ -240,7 +241,7 @@ public class xmlParserColoringPages : MonoBehaviour {
         doc.XmlResolver = null;
         doc.LoadXml(aset.ToString());
         XmlNode node = doc.FirstChild;
-        velicina =  float.Parse(node.ChildNodes[arg].Attributes[0].Value.ToString());
+        velicina =  float.Parse(node.ChildNodes[arg].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
 
         return velicina;
     }

@@ -55,6 +55,30 @@ public class StikeriTests
         Assert.Null(S(1));
     }
 
+    // The handle measures from the sticker's centre on the page, also when its container is moved.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void HandleScalesAndTurnsAroundTheStickerInAMovedContainer(bool editor)
+    {
+        var g = Stiker(editor);
+        Host.FindAny("StickerContainer").transform.position = new Vector3(1, 1, 0);
+        Drag(g, 2.1f, -0.1f, 3.2f, -1.2f);
+        Mesto(1, 1, 1, -1.1f); Blizu(S(1).localScale.x, 2); Blizu(S(1).eulerAngles.z, 0);
+    }
+
+    [Fact]
+    public void SecondFingerDuringADragPinchesWhereTheStickerWasDragged()
+    {
+        Stiker(false);
+        Touch T(int f, TouchPhase faza, float x, float y) { var s = Na<Camera>("PaintCamera").WorldToScreenPoint(new Vector3(x, y, 0)); return new Touch { fingerId = f, phase = faza, position = new Vector2(s.x, s.y) }; }
+        Host.SetTouches(T(0, TouchPhase.Began, 0, 0)); Host.Frame();
+        Host.SetTouches(T(0, TouchPhase.Moved, 2, 1)); Host.Frame();
+        Host.SetTouches(T(0, TouchPhase.Moved, 2, 1), T(1, TouchPhase.Began, 3, 1)); Host.Frame();
+        Host.SetTouches(T(0, TouchPhase.Moved, 2, 1), T(1, TouchPhase.Moved, 4, 1)); Host.Frame();
+        Mesto(1, 2, 1, -1.1f);
+    }
+
     [Fact]
     public void TouchingStickerSwitchesPaintScreenToStickerMode()
     {

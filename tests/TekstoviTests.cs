@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -41,12 +42,22 @@ public class TekstoviTests
         return g;
     }
 
-    [Fact]
-    public void EnglishTextsAndSizesShowAtStart()
+    // Sizes are written with a decimal point, also where the device writes a comma.
+    [Theory]
+    [InlineData("en-US")]
+    [InlineData("de-DE")]
+    public void EnglishTextsAndSizesShowAtStart(string kultura)
     {
-        Pomoc.Pokreni().Komande("show Naslov", "show ResetDialog");
-        string[] t = { "Coloring Pages", "Share", "Do you want to start over?", "Yes", "No" };
-        for (int i = 0; i < 5; i++) Tekst(N[i], t[i], i == 2 ? 0.8f : 1, "Obican");
+        CultureInfo pre = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(kultura);
+        try
+        {
+            Pomoc.Pokreni().Komande("show Naslov", "show ResetDialog");
+            string[] t = { "Coloring Pages", "Share", "Do you want to start over?", "Yes", "No" };
+            for (int i = 0; i < 5; i++) Tekst(N[i], t[i], i == 2 ? 0.8f : 1, "Obican");
+            Assert.Equal(0.8f, Pomoc.Na<xmlParserColoringPages>("xmlParserColoringPages").VratiMiVelicinu(57));
+        }
+        finally { CultureInfo.CurrentCulture = pre; }
     }
 
     [Fact]
