@@ -5,7 +5,8 @@ using static Pomoc;
 
 public class StikeriTests
 {
-    static string P(float x, float y) { var s = Na<Camera>("PaintCamera").WorldToScreenPoint(new Vector3(x, y, 0)); return string.Format(CultureInfo.InvariantCulture, "{0} {1}", s.x, s.y); }
+    static Vector2 Ekran(float x, float y) { var s = Na<Camera>("PaintCamera").WorldToScreenPoint(new Vector3(x, y, 0)); return new Vector2(s.x, s.y); }
+    static string P(float x, float y) { var s = Ekran(x, y); return string.Format(CultureInfo.InvariantCulture, "{0} {1}", s.x, s.y); }
     static void Drag(Igrac g, float x1, float y1, float x2, float y2) => g.Komande("drag " + P(x1, y1) + " " + P(x2, y2));
     static Transform S(int n) => GameObject.Find("Sticker" + n)?.transform;
     static bool Dugmad(int n) => S(n).GetChild(1).gameObject.activeSelf;
@@ -71,7 +72,7 @@ public class StikeriTests
     public void SecondFingerDuringADragPinchesWhereTheStickerWasDragged()
     {
         Stiker(false);
-        Touch T(int f, TouchPhase faza, float x, float y) { var s = Na<Camera>("PaintCamera").WorldToScreenPoint(new Vector3(x, y, 0)); return new Touch { fingerId = f, phase = faza, position = new Vector2(s.x, s.y) }; }
+        Touch T(int f, TouchPhase faza, float x, float y) => new Touch { fingerId = f, phase = faza, position = Ekran(x, y) };
         Host.SetTouches(T(0, TouchPhase.Began, 0, 0)); Host.Frame();
         Host.SetTouches(T(0, TouchPhase.Moved, 2, 1)); Host.Frame();
         Host.SetTouches(T(0, TouchPhase.Moved, 2, 1), T(1, TouchPhase.Began, 3, 1)); Host.Frame();
